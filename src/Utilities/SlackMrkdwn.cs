@@ -120,11 +120,11 @@ namespace ZalreDex.Slack.Utilities {
 		}
 
 		/// <summary>
-		/// Removes any ":name:" span, including text that is not an emoji, e.g. "at 10:30 and
-		/// 11:00" loses ":30 and 11:".
+		/// Removes any ":name:" span whose name holds no white space, so "at 10:30 and 11:00"
+		/// stays as it is.
 		/// </summary>
 		public static string RemoveEmoji( string text ) {
-			text = Regex.Replace( text, @":([^:]+):", "" );
+			text = Regex.Replace( text, @":([^:\s]+):", "" );
 			return text;
 		}
 	}
