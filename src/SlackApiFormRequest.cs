@@ -29,7 +29,7 @@ namespace ZalreDex.Slack {
 		/// </summary>
 		public async Task<SlackApiResponse<T>> SendAsync<T>() where T: SlackApiResponseContent {
 			List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>>();
-			foreach( SlackApiFormArgument arg in _Arguments ) {
+			foreach( SlackApiFormArgument arg in _Arguments ?? new SlackApiFormArgument[0] ) {
 				if( arg.Value is string ) {
 					form.Add( new KeyValuePair<string, string>( arg.Name, (string)arg.Value ) );
 				} else {

@@ -15,7 +15,9 @@ namespace ZalreDex.Slack {
 
 		private ISlackApiResponse _Response;
 
-		private const string _EntoryPointRoot = "https://slack.com/api/";
+		private static string _EntoryPointRoot = "https://slack.com/api/";
+
+		public static string EntoryPointRoot { get { return _EntoryPointRoot; } set { _EntoryPointRoot = value; } }
 
 		public string Token { get { return _Token; } }
 		public string MethodName { get { return _MethodName; } }
