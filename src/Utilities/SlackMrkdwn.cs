@@ -79,7 +79,7 @@ namespace ZalreDex.Slack.Utilities {
 		}
 
 		public static string Link( Uri url ) {
-			return Link( url.ToString() );
+			return Link( url.GetComponents( UriComponents.SerializationInfoString, UriFormat.UriEscaped ) );
 		}
 
 		/// <summary>
@@ -90,7 +90,7 @@ namespace ZalreDex.Slack.Utilities {
 		}
 
 		public static string Link( Uri url, string text ) {
-			return Link( url.ToString(), text );
+			return Link( url.GetComponents( UriComponents.SerializationInfoString, UriFormat.UriEscaped ), text );
 		}
 
 		/// <summary>
