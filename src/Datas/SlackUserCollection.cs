@@ -59,9 +59,9 @@ namespace ZalreDex.Slack.Datas {
 			}
 
 			if( user != null ) {
-				string id = user.Email;
-				if( !string.IsNullOrEmpty( id ) && this._DictByEmail.ContainsKey( id ) ) {
-					this._DictByEmail.Remove( id );
+				string email = user.Email;
+				if( !string.IsNullOrEmpty( email ) && this._DictByEmail.ContainsKey( email ) ) {
+					this._DictByEmail.Remove( email );
 				}
 			}
 		}
