@@ -124,8 +124,7 @@ namespace ZalreDex.Slack.Utilities {
 		/// stays as it is.
 		/// </summary>
 		public static string RemoveEmoji( string text ) {
-			text = Regex.Replace( text, @":([^:\s]+):", "" );
-			return text;
+			return Regex.Replace( text, @":([^:\s]+):", "" );
 		}
 	}
 }
